@@ -193,6 +193,7 @@ public class LevelLockManager : MonoBehaviour {
     public void RightButtonClicked(){
         EnableLevelLayoutAtIndex (m_currentLevelLayout, false);
         m_currentLevelLayout++;
+        leftButton.SetActive (true);
         if (m_currentLevelLayout == 2) {
             rightButton.SetActive (false);
         }
@@ -204,6 +205,7 @@ public class LevelLockManager : MonoBehaviour {
         if (m_currentLevelLayout > 0) {
             m_currentLevelLayout--;
         }
+        rightButton.SetActive (true);
         if (m_currentLevelLayout == 0) {
             leftButton.SetActive (false);
         }

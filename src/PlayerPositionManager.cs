@@ -27,6 +27,7 @@ using UnityEngine;
         {
             setPlayerPosition(currentLevel);
             blockOut.SetActive(false);
+            mGameManager.showObjectives();
         }
 
         void showHideLevelItems(int num)

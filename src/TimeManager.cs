@@ -43,7 +43,7 @@ public class TimeManager : MonoBehaviour {
 
     public void setPlayerCash()
     {
-      
+        GameManager.PLAYER_CASH = PlayerPrefs.GetInt("playerCash");
     }
 
 	// Update is called once per frame
