@@ -30,11 +30,7 @@ namespace UnityEngine {
                 Debug.LogError("Scene '" + name + "' is not in the build list");
                 return;
             }
-            foreach (var g in objects.ToArray()) {
-                var root = g.transform;
-                while (root.parent) root = root.parent;
-                if (g && !root.gameObject.kept) Object.Destroy(g);
-            }
+            foreach (var root in objects.Where(g => g.transform.parent is null && !g.kept).ToArray()) Object.Destroy(root);
             loadedScene = name;
             build();
         }

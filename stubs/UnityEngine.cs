@@ -20,12 +20,9 @@ namespace UnityEngine {
         public override int GetHashCode() => base.GetHashCode();
 
         public static void Destroy(Object o) {
-            o.destroyed = true;
-            if (o is Component c) {
-                c.gameObject.components.Remove(c);
-                return;
-            }
+            // the game destroys only whole objects
             var g = (GameObject)o;
+            g.destroyed = true;
             foreach (var child in g.transform.children.ToArray()) Destroy(child.gameObject);
             foreach (var component in g.components) component.destroyed = true;
             g.transform.parent?.children.Remove(g.transform);
