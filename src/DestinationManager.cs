@@ -14,6 +14,8 @@ public class DestinationManager : MonoBehaviour {
 
     public string Tag;
 
+    private bool isPlayerReached;
+
 	// Use this for initialization
 	void Awake () {
         fireWorks.SetActive(false);
@@ -28,8 +30,9 @@ public class DestinationManager : MonoBehaviour {
 
     void OnCollisionEnter(Collision col)
     {
-        if (col.gameObject.CompareTag(Tag))
+        if (col.gameObject.CompareTag(Tag) && !isPlayerReached)
         {
+            isPlayerReached = true;
             Debug.Log("inside the CollsionEnter" + col.gameObject.name);
             mGameManager.levelComplete();
         }else
@@ -60,8 +63,9 @@ public class DestinationManager : MonoBehaviour {
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.CompareTag(Tag))
+        if (col.gameObject.CompareTag(Tag) && !isPlayerReached)
         {
+            isPlayerReached = true;
             Debug.Log("inside the triggerEnter" + col.gameObject.name);
             showFireWorks();
             playerRigidbody = col.gameObject.transform.GetComponent<Rigidbody>();

@@ -53,9 +53,8 @@ public class LoadingManager : MonoBehaviour {
         if(asyncOper.progress > 0.8f)
         {
             AlmostReady();
+            ActivateScene();
         }
-
-        ActivateScene();
 
 
     }

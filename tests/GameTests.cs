@@ -238,6 +238,12 @@ public class GameTests {
         Level(2);
         Find("Destination2").SendMessage("OnCollisionEnter", new Collision(Find("Truck0")));
         Assert.True(Find("LevelCompleteMenu"));
+        // touching it again pays nothing more
+        int cash = PlayerPrefs.GetInt("playerCash");
+        Find("Destination2").SendMessage("OnCollisionEnter", new Collision(Find("Truck0")));
+        Find("Destination2").SendMessage("OnTriggerEnter", Find("Truck0").GetComponent<Collider>());
+        Engine.Run(7.1f);
+        Assert.Equal(cash, PlayerPrefs.GetInt("playerCash"));
     }
 
     [Fact]
