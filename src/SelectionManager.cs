@@ -88,8 +88,7 @@ public class SelectionManager : MonoBehaviour {
     {
         if(index >= 3)
         {
-            index = -1;
-            index++;
+            index = 0;
         }else
         {
             index++;
