@@ -379,43 +379,43 @@ public class GameManager : MonoBehaviour {
         {
             case 0:
                 
-                cashEarn.text = "Cash Earned "+ (PLAYER_CASH = PLAYER_CASH + (1000));
+                cashEarn.text = "Cash Earned "+ (PLAYER_CASH += 1000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 1:
-                cashEarn.text = "Cash Earned " +(PLAYER_CASH = PLAYER_CASH + (2000));
+                cashEarn.text = "Cash Earned " +(PLAYER_CASH += 2000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 2:
-                cashEarn.text = "Cash Earned " + (PLAYER_CASH = PLAYER_CASH + (3000));
+                cashEarn.text = "Cash Earned " + (PLAYER_CASH += 3000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 3:
-                cashEarn.text = "Cash Earned " +(PLAYER_CASH = PLAYER_CASH + (4000));
+                cashEarn.text = "Cash Earned " +(PLAYER_CASH += 4000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 4:
-                cashEarn.text = "Cash Earned " + (PLAYER_CASH = PLAYER_CASH + (5000));
+                cashEarn.text = "Cash Earned " + (PLAYER_CASH += 5000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 5:
-                cashEarn.text = "Cash Earned " + (PLAYER_CASH = PLAYER_CASH + (6000));
+                cashEarn.text = "Cash Earned " + (PLAYER_CASH += 6000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 6:
-                cashEarn.text = "Cash Earned " +(PLAYER_CASH = PLAYER_CASH + (7000));
+                cashEarn.text = "Cash Earned " +(PLAYER_CASH += 7000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 7:
-                cashEarn.text = "Total Cash" +(PLAYER_CASH = PLAYER_CASH + (8000));
+                cashEarn.text = "Total Cash" +(PLAYER_CASH += 8000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 8:
-                cashEarn.text = "Total Cash" +(PLAYER_CASH = PLAYER_CASH + (10000));
+                cashEarn.text = "Total Cash" +(PLAYER_CASH += 10000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
             case 9:
-                cashEarn.text = "Total Cash" +(PLAYER_CASH = PLAYER_CASH + (12000));
+                cashEarn.text = "Total Cash" +(PLAYER_CASH += 12000);
                 PlayerPrefs.SetInt("playerCash", PLAYER_CASH);
                 break;
 
