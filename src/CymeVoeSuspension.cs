@@ -3,12 +3,12 @@ using UnityEngine;
 public class CymeVoeSuspension : MonoBehaviour {
 
     public GameObject wheel;
-    float number;
+    float height;
 
     // Update is called once per frame
     void Update()
     {
-        number = wheel.transform.localPosition.y + 0.32f;
-        transform.localPosition = new Vector3(transform.localPosition.x, number, transform.localPosition.z);
+        height = wheel.transform.localPosition.y + 0.32f;
+        transform.localPosition = new Vector3(transform.localPosition.x, height, transform.localPosition.z);
     }
 }
